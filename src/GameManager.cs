@@ -50,6 +50,7 @@ public class GameManager : MonoBehaviour
 
     public void StartStoryScene(StoryScene scene)
     {
+        scenesDone.Add(scene.sceneName);
         StartCoroutine(SceneTransition(scene));
     }
 

@@ -66,7 +66,7 @@ public class TypableWord : MonoBehaviour
             // Enum values are passed as ints, so their order must match the Animator conditions.
             anim.SetInteger("ApparitionMode", (int)twd.apparition);
 
-            if (!disappearAtEnd)
+            if (disappearAtEnd)
             {
                 anim.SetInteger("DisparitionMode", (int)twd.disparition);
             }
