@@ -122,7 +122,7 @@ public static class Scene
     static WordData Word(string word) => new WordData { word = word };
 
     static StoryStep Step(int nbWordBeforeNextStep, int nbRandomWords, params WordData[] words) =>
-        new StoryStep { nbWordBeforeNextStep = nbWordBeforeNextStep, randomWord = nbRandomWords > 0, nbRandomWords = nbRandomWords, WordDatas = new List<WordData>(words) };
+        new StoryStep { nbWordBeforeNextStep = nbWordBeforeNextStep, nbRandomWords = nbRandomWords, WordDatas = new List<WordData>(words) };
 
     static StoryChoice Choice(string scene, string word) => new StoryChoice { linkedView = scene, word = Word(word) };
 
