@@ -86,7 +86,7 @@ public static class Scene
                 new List<StoryStep>(), new List<WordData>(),
                 Choice("Hospital", "faint"), Choice("School", "school")),
             Story("Hospital", "Ward", Musics.Hospital, null, DisparitionType.Fading,
-                new List<StoryStep> { Step(1, 0, Word("rest")) }, new List<WordData>(),
+                new List<StoryStep> { Step(1, 0, Word("rest"), Word("sleep")) }, new List<WordData>(),
                 Choice("Intro", "again")),
         };
         return game;

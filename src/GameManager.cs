@@ -38,6 +38,8 @@ public class GameManager : MonoBehaviour
     public void StartGame(TypableWord tw)
     {
         menuAnim.SetBool("Active", false);
+        // The typed play word takes no more letters.
+        typingMan.currentWords.Remove(tw);
         if (debug)
         {
             NextScene(sceneToTest);

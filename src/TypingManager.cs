@@ -37,8 +37,8 @@ public class TypingManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // LeftControl skips the remaining steps and goes straight to the end choices.
-        if (Input.GetKeyDown(KeyCode.LeftControl))
+        // LeftControl skips the remaining steps and goes straight to the end choices, once a scene has started.
+        if (Input.GetKeyDown(KeyCode.LeftControl) && currentStory != null)
         {
             foreach (TypableWord tw in currentWords)
             {
@@ -147,7 +147,8 @@ public class TypingManager : MonoBehaviour
     public void WordTyped(TypableWord tw)
     {
         currentWords.Remove(tw);
-        if (choiceMode)
+        // A word left over from the steps has no linkedChoice and is no choice.
+        if (choiceMode && tw.linkedChoice != "")
         {
             // In choice mode the typed word's linkedChoice picks the next scene, and the other
             // choices are removed.
@@ -164,7 +165,8 @@ public class TypingManager : MonoBehaviour
         {
             currentStoryWordCount++;
             //Si le nombre de mots tapés pour cette étape est supérieurr au nombre de mots nécessaires pour passer à l'étape suivante
-            if (currentStory.steps[currentStoryStep].nbWordBeforeNextStep <= currentStoryWordCount)
+            // Past the last step, the words left over change nothing.
+            if (currentStoryStep < currentStory.steps.Count && currentStory.steps[currentStoryStep].nbWordBeforeNextStep <= currentStoryWordCount)
             {
                 currentStoryStep++;
 

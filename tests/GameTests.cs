@@ -131,6 +131,15 @@ public class GameTests
         Assert.Empty(Words());
         Engine.RunUntilIdle();
         Assert.Equal(new List<string> { "school", "party" }, Words());
+
+        // Hospital's step shows a word more than it needs: typed before the choices, it only leaves.
+        Begin("Hospital");
+        Scene.Play("play");
+        TypableWord sleep = Find("sleep");
+        Frames("restsleep", 0);
+        Assert.False(sleep.anim.GetBool("Active"));
+        Engine.RunUntilIdle();
+        Assert.Equal(new List<string> { "again" }, Words());
     }
 
     [Fact]
@@ -159,6 +168,13 @@ public class GameTests
         Scene.Play("faint");
         Assert.False(support.GetComponent<Animator>().GetBool("Active"));
         Assert.All(game.typingMan.currentWords, tw => Assert.Same(game.MainCanvasWordOrigin, tw.transform.parent));
+
+        // A word left from the steps, typed once the choices are up, is no choice.
+        Begin("Hospital");
+        Scene.Play("play");
+        Scene.Play("rest");
+        Scene.Play("sleep");
+        Assert.Equal(new List<string> { "again" }, Words());
     }
 
     [Fact]
