@@ -46,6 +46,8 @@ public class TypingManager : MonoBehaviour
             }
 
             currentWords.Clear();
+            // Choices already on their way after the last step do not come a second time.
+            CancelInvoke("CreateEndChoices");
             CreateEndChoices();
 
         }

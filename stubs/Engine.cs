@@ -18,6 +18,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator routine;
+            public string method;
             public Action action;
             public float at;
             public int frame;
@@ -61,9 +62,14 @@ namespace UnityEngine
             while (pending.Count > 0) Frame("");
         }
 
-        internal static void Schedule(MonoBehaviour owner, IEnumerator routine, Action action, float delay)
+        internal static void Schedule(MonoBehaviour owner, IEnumerator routine, Action action, float delay, string method = null)
         {
-            pending.Add(new Pending { owner = owner, routine = routine, action = action, at = time + delay, frame = frame });
+            pending.Add(new Pending { owner = owner, routine = routine, action = action, at = time + delay, frame = frame, method = method });
+        }
+
+        internal static void Cancel(MonoBehaviour owner, string method)
+        {
+            pending.RemoveAll(p => ReferenceEquals(p.owner, owner) && p.method == method);
         }
 
         internal static void Stop(MonoBehaviour owner)

@@ -80,7 +80,7 @@ namespace UnityEngine
             return c;
         }
 
-        List<GameObject> Children() => all.FindAll(g => g.transform.parent == transform);
+        List<GameObject> Children() => all.FindAll(g => ReferenceEquals(g.transform.parent, transform));
 
         internal GameObject Copy(Dictionary<Object, Object> map)
         {
@@ -145,7 +145,9 @@ namespace UnityEngine
 
         public void StopAllCoroutines() => Engine.Stop(this);
 
-        public void Invoke(string methodName, float time) => Engine.Schedule(this, null, () => Engine.Call(this, methodName), time);
+        public void Invoke(string methodName, float time) => Engine.Schedule(this, null, () => Engine.Call(this, methodName), time, methodName);
+
+        public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
 
         internal override void Copied(Dictionary<Object, Object> map)
         {

@@ -186,6 +186,12 @@ public class GameTests
         Scene.Play("\u0001");
         Assert.True(wake == null);
         Assert.Equal(new List<string> { "school", "party" }, Words());
+
+        // Pressed while the last step's choices are on their way, it shows them once.
+        Begin("Hospital");
+        Scene.Play("play");
+        Scene.Play("rest\u0001");
+        Assert.Equal(new List<string> { "again" }, Words());
     }
 
     [Fact]
