@@ -89,8 +89,8 @@ public class AudioManager : MonoBehaviour
         }
 
         // Swap so the next fade starts from the track now playing.
-        AudioSource temps = source1;
+        AudioSource temp = source1;
         source1 = source2;
-        source2 = temps;
+        source2 = temp;
     }
 }

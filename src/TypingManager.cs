@@ -64,14 +64,14 @@ public class TypingManager : MonoBehaviour
             Debug.Log(letter);
             // Iterates a copy because a completed word triggers WordTyped, which removes it from
             // currentWords mid-loop.
-            List<TypableWord> wordToRemove = new List<TypableWord>();
+            List<TypableWord> wordsToType = new List<TypableWord>();
 
             foreach (TypableWord tw in currentWords)
             {
-                wordToRemove.Add(tw);
+                wordsToType.Add(tw);
             }
 
-            foreach (TypableWord tw in wordToRemove)
+            foreach (TypableWord tw in wordsToType)
             {
                 //on essaie de frapper une lettre sur chaque mots
                 tw.TypeLetter(letter);
