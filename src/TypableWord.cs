@@ -51,31 +51,29 @@ public class TypableWord : MonoBehaviour
     {
         mainText.text = shadeText.text = word = twd.word;
 
+        mainText.fontSize = twd.fontSize;
+        filledText.fontSize = twd.fontSize;
+        shadeText.fontSize = twd.fontSize;
+        mainText.color = shadeText.color = twd.mainUnfillColor;
+        filledText.color = twd.mainFillColor;
+
+        transform.localPosition = twd.position;
+        maskFillDuration = twd.speedFilling;
+
+        // A disparition of None leaves the word on screen after it is typed.
+        disappearAtEnd = (twd.disparition != DisparitionType.None);
+        // Enum values are passed as ints, so their order must match the Animator conditions.
+        anim.SetInteger("ApparitionMode", (int)twd.apparition);
+
+        if (disappearAtEnd)
         {
-            mainText.fontSize = twd.fontSize;
-            filledText.fontSize = twd.fontSize;
-            shadeText.fontSize = twd.fontSize;
-            mainText.color = shadeText.color = twd.mainUnfillColor;
-            filledText.color = twd.mainFillColor;
-
-            transform.localPosition = twd.position;
-            maskFillDuration = twd.speedFilling;
-
-            // A disparition of None leaves the word on screen after it is typed.
-            disappearAtEnd = (twd.disparition != DisparitionType.None);
-            // Enum values are passed as ints, so their order must match the Animator conditions.
-            anim.SetInteger("ApparitionMode", (int)twd.apparition);
-
-            if (disappearAtEnd)
-            {
-                anim.SetInteger("DisparitionMode", (int)twd.disparition);
-            }
-            anim.SetInteger("IdleMode", (int)twd.type);
-
-            anim.SetBool("Active", true);
-
-            transform.localEulerAngles = new Vector3(0, 0, twd.angle);
+            anim.SetInteger("DisparitionMode", (int)twd.disparition);
         }
+        anim.SetInteger("IdleMode", (int)twd.type);
+
+        anim.SetBool("Active", true);
+
+        transform.localEulerAngles = new Vector3(0, 0, twd.angle);
     }
 
     //Changement de police
@@ -110,7 +108,7 @@ public class TypableWord : MonoBehaviour
         {
             Debug.Log("word "+ word + " current letter "+ currentLetter);
             //Si la lettre est correcte
-            if (letter == word.ToCharArray()[currentLetter])
+            if (letter == word[currentLetter])
             {
                 filledText.text = word.Substring(0, currentLetter + 1);
                 // Rebuilds now so the width read below already fits the longer substring.

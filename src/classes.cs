@@ -162,8 +162,7 @@ public class TypableWordData
         {
             // Centred on the origin: wordZone (400, 200) gives x from -200 to 200 and y from -100
             // to 100.
-            Vector2 randomPos = new Vector2((scene.wordZone.x/2) - Random.Range(0, scene.wordZone.x), scene.wordZone.y/2 - Random.Range(0,scene.wordZone.y));
-            position = randomPos;
+            position = new Vector2((scene.wordZone.x/2) - Random.Range(0, scene.wordZone.x), scene.wordZone.y/2 - Random.Range(0,scene.wordZone.y));
         }
         else
         {
